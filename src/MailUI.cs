@@ -27,6 +27,8 @@ namespace LanraRen
         internal Microsoft.Office.Tools.Ribbon.RibbonEditBox txtTwoFA;
         internal Microsoft.Office.Tools.Ribbon.RibbonDropDown ddnMandate;
         internal Microsoft.Office.Tools.Ribbon.RibbonDropDown ddnRoute;
+        internal Microsoft.Office.Tools.Ribbon.RibbonToggleButton btnAMActive;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnLargeFile;
 
         public bool AM_ToggleChecked
         {
@@ -228,6 +230,43 @@ namespace LanraRen
         }
 
         #region Event handlers 
+        private void MailUI_Load(object sender, RibbonUIEventArgs e)
+        {
+            LogWriter.Log("Loading MailUI");
+            outlookInspector = this.Context as Outlook.Inspector;
+            if (outlookInspector != null)
+            {
+                mailItem = outlookInspector.CurrentItem as Outlook.MailItem;
+                inspectorCloseEventHandler = new Outlook.InspectorEvents_10_CloseEventHandler(OutlookInspector_Close);
+                ((Outlook.InspectorEvents_10_Event)outlookInspector).Close += inspectorCloseEventHandler;
+            }
+            if (mailItem != null)
+            {
+                mailItem.AttachmentAdd += new Outlook.ItemEvents_10_AttachmentAddEventHandler(MailItem_AttachmentAdd);
+                ShowLargeFileCount(AM_Data.GetLargeFileIds(mailItem));
+            }
+            LoadLanguageDropdownItems();
+            LoadSignatureDropdownItems();
+            LoadMandateDropdownItems();
+            LoadRouteDropdownItems();
+            // The prefilled content that PhonenumberValidator recognises: the calling code of the
+            // standard country.
+            txtTwoFA.Text = CountryCallingCode.GetCallingCodeOfCountry(AM_Data.TwoFactorAuthStandardCountryCode);
+            UpdateButtonStatus();
+        }
+
+        private void OutlookInspector_Close()
+        {
+            LogWriter.Log("Inspector closed");
+            if (mailItem != null)
+            {
+                mailItem.AttachmentAdd -= new Outlook.ItemEvents_10_AttachmentAddEventHandler(MailItem_AttachmentAdd);
+            }
+            ((Outlook.InspectorEvents_10_Event)outlookInspector).Close -= inspectorCloseEventHandler;
+            mailItem = null;
+            outlookInspector = null;
+        }
+
         private void AM_Toggle_Click(object sender, RibbonControlEventArgs e)
         {
             if (!AM_Data.SetupCompleted)
@@ -671,6 +710,11 @@ namespace LanraRen
                 attachmentIds.Add(filename + "/" + item.Text);
             }
             AM_Data.SetLargeFileIds(mailItem, attachmentIds);
+            ShowLargeFileCount(attachmentIds);
+        }
+
+        private void ShowLargeFileCount(List<string> attachmentIds)
+        {
             // The label shows the count, uses the singular text for exactly one file and returns
             // to the plain upload text when the list is empty.
             if (attachmentIds.Count == 1)
@@ -797,6 +841,7 @@ namespace LanraRen
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MailUI));
+            Microsoft.Office.Tools.Ribbon.RibbonDialogLauncher dialogLauncherImpl1 = this.Factory.CreateRibbonDialogLauncher();
             this.tabAMNewMail = this.Factory.CreateRibbonTab();
             this.grpAMNewMail = this.Factory.CreateRibbonGroup();
             this.ddnLanguage = this.Factory.CreateRibbonDropDown();
@@ -820,6 +865,7 @@ namespace LanraRen
             // 
             // grpAMNewMail
             // 
+            this.grpAMNewMail.DialogLauncher = dialogLauncherImpl1;
             this.grpAMNewMail.Items.Add(this.btnAMActive);
             this.grpAMNewMail.Items.Add(this.ddnLanguage);
             this.grpAMNewMail.Items.Add(this.ddnSignature);

@@ -130,6 +130,8 @@ namespace LanraRen
 
         internal Microsoft.Office.Tools.Ribbon.RibbonGroup grpAM;
         internal Microsoft.Office.Tools.Ribbon.RibbonTab tabAM;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnAM;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnEidas;
 
         private GarnoZo AM_Data
         {

@@ -1,0 +1,9 @@
+namespace LanraRen
+{
+    public enum MailType
+    {
+        AM,
+        EIDAS,
+        ALL
+    }
+}

@@ -1,0 +1,10 @@
+namespace LanraRen
+{
+    public enum RecipientOption
+    {
+        ALL,
+        CC,
+        BCC,
+        NONE
+    }
+}
