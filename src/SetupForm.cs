@@ -33,6 +33,9 @@ namespace LanraRen
 		{
 			components = null;
 			InitializeComponent();
+			// BtnCancel_Click closes the dialog itself, after taking StoreOptions off FormClosing.
+			// A DialogResult on the button would let Mono close the dialog before that handler runs.
+			btnCancel.DialogResult = DialogResult.None;
 
 			try
 			{

@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Office.Tools.Outlook;
@@ -11,10 +15,14 @@ using Xunit;
 
 namespace LanraRen.Tests
 {
-    /// <summary>Loads the add-in into the stand-in Outlook as a host would, with fresh settings.</summary>
+    /// <summary>
+    /// Loads the add-in into the stand-in Outlook as a host would, with fresh settings, and plays
+    /// the user at the dialogs that it opens.
+    /// </summary>
     public static class Host
     {
         public const string Account = "jan@example.nl";
+        public static readonly List<string> Messages = new List<string>();
 
         public static void ResetSettings()
         {
@@ -24,13 +32,120 @@ namespace LanraRen.Tests
         public static AddInHost Load(Action<GarnoZo> settings = null)
         {
             ResetSettings();
-            if (settings != null)
-            {
-                var data = new GarnoZo();
-                settings(data);
-            }
+            settings?.Invoke(new GarnoZo());
             var outbox = Path.Combine(Path.GetTempPath(), "lanraren-tests", Guid.NewGuid().ToString("N"));
             return AddInHost.Load(typeof(GarnoZo).Assembly, new Outlook.Application(outbox, Account, "piet@example.nl"));
+        }
+
+        public static MailUI OpenMail(AddInHost host, bool registered)
+        {
+            var mail = (Outlook.MailItem)host.Application.CreateItem(Outlook.OlItemType.olMailItem);
+            if (registered)
+            {
+                Globals.ThisAddIn.AM_Data.SetAmActive(mail, true);
+            }
+            mail.Display();
+            return host.Ribbons.OfType<MailUI>().Last();
+        }
+
+        public static Outlook.MailItem MailOf(MailUI ribbon)
+        {
+            return (Outlook.MailItem)((Outlook.Inspector)ribbon.Context).CurrentItem;
+        }
+
+        /// <summary>Runs the body on a UI thread of its own, as Outlook runs the add-in.</summary>
+        public static void OnUiThread(Action body)
+        {
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                try
+                {
+                    body();
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(120)), "UI thread timed out");
+            if (error != null)
+            {
+                ExceptionDispatchInfo.Capture(error).Throw();
+            }
+        }
+
+        /// <summary>
+        /// While the result is not disposed, every form that opens is handed once to answer, on
+        /// the form's own thread; message boxes are noted in Messages and closed.
+        /// </summary>
+        public static IDisposable Answer(Action<Form> answer = null)
+        {
+            Messages.Clear();
+            var stop = new Watch();
+            var seen = new HashSet<Form>();
+            var watcher = new Thread(() =>
+            {
+                while (!stop.Stopped)
+                {
+                    Thread.Sleep(100);
+                    foreach (var form in Application.OpenForms.Cast<Form>().ToList().Where(f => f.Visible && f.IsHandleCreated && seen.Add(f)))
+                    {
+                        form.BeginInvoke(new Action(() =>
+                        {
+                            var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                            if (text != null)
+                            {
+                                lock (Messages)
+                                {
+                                    Messages.Add((string)text.GetValue(form));
+                                }
+                                form.Close();
+                            }
+                            else
+                            {
+                                answer?.Invoke(form);
+                            }
+                        }));
+                    }
+                }
+            });
+            watcher.IsBackground = true;
+            watcher.Start();
+            stop.Thread = watcher;
+            return stop;
+        }
+
+        private class Watch : IDisposable
+        {
+            public volatile bool Stopped;
+            public Thread Thread;
+
+            public void Dispose()
+            {
+                Stopped = true;
+                Thread.Join();
+            }
+        }
+
+        /// <summary>Pumps the UI thread's messages until the condition holds.</summary>
+        public static void WaitFor(Func<bool> condition, int seconds = 40)
+        {
+            var end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < end, "condition not met in time");
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        public static Control Find(Form form, string name)
+        {
+            return form.Controls.Find(name, true).First();
         }
     }
 }
