@@ -147,7 +147,7 @@ namespace LanraRen
             grpAM.Label = Properties.Resources.Title;
             btnAM.Label = Properties.Resources.Title;
             btnAM.Image = Properties.Resources.button_am;
-            btnEidas.Label = Properties.Resources.Title + "Plus";
+            btnEidas.Label = Properties.Resources.Title + " Plus";
             btnEidas.Image = Properties.Resources.button_eidas;
             btnAM.ScreenTip = Properties.Resources.Title;
             btnAM.SuperTip = Properties.Resources.TooltipButtonAM;

@@ -159,6 +159,8 @@ namespace Microsoft.Office.Interop.Outlook
         public PropertyAccessor PropertyAccessor { get; } = new PropertyAccessor();
         public Attachments Attachments { get; private set; }
         public event ItemEvents_10_AttachmentAddEventHandler AttachmentAdd;
+        /// <summary>Stand-in only: true once Send delivered the mail.</summary>
+        public bool Sent { get; private set; }
 
         internal void RaiseAttachmentAdd(Attachment attachment)
         {
@@ -201,6 +203,7 @@ namespace Microsoft.Office.Interop.Outlook
                 {
                     client.Send(message);
                 }
+                Sent = true;
             }
         }
     }

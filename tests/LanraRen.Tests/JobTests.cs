@@ -29,6 +29,7 @@ namespace LanraRen.Tests
             ribbon = (MainUI)Host.Load(d => { d.AvailableMailTypes = MailType.EIDAS; d.PrimaryServerName = "localhost"; }).ExplorerRibbon;
             Assert.False(ribbon.btnAM.Visible);
             Assert.True(ribbon.btnEidas.Visible && ribbon.btnEidas.Enabled);
+            Assert.Equal("Garnozo Plus", ribbon.btnEidas.Label);
         }
 
         [Fact]
@@ -147,6 +148,44 @@ namespace LanraRen.Tests
 
             compose.txtTwoFA.PerformTextChange("+31");
             Assert.Equal("", Data.Get2FA(mail));
+        }
+
+        [Fact]
+        public void SendPutsTheOptionsInHeadersAndAnInvalid2FANumberStopsIt()
+        {
+            Host.OnUiThread(() =>
+            {
+                var host = Host.Load();
+                Data.PrimaryServerName = "localhost";
+                Data.DefaultRouteVisible = true;
+                Data.VisibleRoutes = new List<string> { "flow-sign" };
+                Data.TwoFactorAuth = true;
+                var compose = Host.OpenMail(host, true);
+                var mail = Host.MailOf(compose);
+                mail.To = "klant@example.com";
+                compose.ddnRoute.PerformSelect(compose.ddnRoute.Items.Single());
+                compose.txtTwoFA.PerformTextChange("+3161234");
+                using (Host.Answer())
+                {
+                    mail.Send();
+                }
+                Assert.False(mail.Sent);
+                Assert.Contains("+3161234", Host.Messages.Single());
+
+                compose.txtTwoFA.PerformTextChange("+31612345678");
+                mail.Send();
+                var plain = Host.MailOf(Host.OpenMail(host, false));
+                plain.To = "klant@example.com";
+                plain.Send();
+                var sent = System.IO.Directory.GetFiles(host.Application.OutboxFolder).Select(System.IO.File.ReadAllText).ToList();
+                var registered = sent.Single(m => m.Contains("X-Am"));
+                Assert.Contains("X-AmRoute: flow-sign", registered);
+                Assert.Contains("X-Am2FA: +31612345678", registered);
+                Assert.Contains("X-AmLanguage: " + Data.PluginCulture.TwoLetterISOLanguageName, registered);
+                Assert.Contains("X-AmSignature: False", registered);
+                Assert.DoesNotContain("X-AmActive", registered);
+                Assert.Equal(2, sent.Count);
+            });
         }
     }
 }
