@@ -19,6 +19,7 @@ namespace LanraRen.forms
         private readonly MailUI mailUI;
         private readonly ListView lstLargeFiles = new ListView();
         private readonly Button btnAdd = new Button();
+        private readonly Button btnClose = new Button();
 
         public LargeFileForm(MailUI mailUI)
         {
@@ -32,8 +33,13 @@ namespace LanraRen.forms
             btnAdd.Location = new Point(12, 222);
             btnAdd.Size = new Size(150, 25);
             btnAdd.Click += new EventHandler(BtnAdd_Click);
+            btnClose.Text = "Sluiten";
+            btnClose.Location = new Point(332, 222);
+            btnClose.Click += (sender, e) => Close();
             Controls.Add(lstLargeFiles);
             Controls.Add(btnAdd);
+            Controls.Add(btnClose);
+            CancelButton = btnClose;
             ClientSize = new Size(444, 259);
             Text = Properties.Resources.Title + " - " + Properties.Resources.UploadLargeFiles;
         }

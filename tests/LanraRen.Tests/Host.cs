@@ -53,13 +53,37 @@ namespace LanraRen.Tests
             return (Outlook.MailItem)((Outlook.Inspector)ribbon.Context).CurrentItem;
         }
 
-        /// <summary>Runs the body on a UI thread of its own, as Outlook runs the add-in.</summary>
-        public static void OnUiThread(Action body)
+        /// <summary>
+        /// The one UI thread of the tests, as Outlook has one: Mono's WinForms synchronisation
+        /// context posts to the thread that first made one, so it is made here, before any test.
+        /// </summary>
+        private static readonly Control ui;
+
+        static Host()
         {
-            Exception error = null;
+            Control control = null;
+            var ready = new ManualResetEvent(false);
             var thread = new Thread(() =>
             {
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                control = new Control();
+                control.CreateControl();
+                ready.Set();
+                Application.Run();
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            ready.WaitOne();
+            ui = control;
+        }
+
+        /// <summary>Runs the body on the UI thread, as Outlook runs the add-in.</summary>
+        public static void OnUiThread(Action body)
+        {
+            Exception error = null;
+            ui.Invoke(new Action(() =>
+            {
                 try
                 {
                     body();
@@ -68,10 +92,7 @@ namespace LanraRen.Tests
                 {
                     error = e;
                 }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromSeconds(120)), "UI thread timed out");
+            }));
             if (error != null)
             {
                 ExceptionDispatchInfo.Capture(error).Throw();
