@@ -33,7 +33,6 @@ namespace OutlookHost
             panel.Controls.Add(newMail, 0, 0);
             window.Controls.Add(panel);
             Application.Run(window);
-            host.Unload();
         }
 
         private static void ShowCompose(AddInHost host, Outlook.Inspector inspector)

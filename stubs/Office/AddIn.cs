@@ -31,7 +31,6 @@ namespace Microsoft.Office.Tools.Outlook
         }
 
         public event EventHandler Startup;
-        public event EventHandler Shutdown;
 
         protected T GetHostItem<T>(Type type, string cookie)
         {
@@ -51,20 +50,10 @@ namespace Microsoft.Office.Tools.Outlook
             Startup?.Invoke(this, EventArgs.Empty);
         }
 
-        protected virtual void OnShutdown()
-        {
-            Shutdown?.Invoke(this, EventArgs.Empty);
-        }
-
         internal void Start()
         {
             Initialize();
             FinishInitialization();
-        }
-
-        internal void Stop()
-        {
-            OnShutdown();
         }
     }
 
@@ -111,12 +100,6 @@ namespace Microsoft.Office.Tools.Outlook
                 }
             }
             return host;
-        }
-
-        public void Unload()
-        {
-            AddIn.Stop();
-            Application.Inspectors.NewInspector -= LoadComposeRibbons;
         }
 
         /// <summary>The compose ribbons that were loaded for this Inspector.</summary>

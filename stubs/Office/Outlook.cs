@@ -82,8 +82,6 @@ namespace Microsoft.Office.Interop.Outlook
             this.accounts = accounts;
         }
 
-        public int Count { get { return accounts.Count; } }
-
         /// <summary>1-based by number, or by display name (null when no account has it).</summary>
         public Account this[object Index]
         {
@@ -232,8 +230,6 @@ namespace Microsoft.Office.Interop.Outlook
     public class UserProperties
     {
         private readonly Dictionary<string, UserProperty> properties = new Dictionary<string, UserProperty>(StringComparer.OrdinalIgnoreCase);
-
-        public int Count { get { return properties.Count; } }
 
         public UserProperty Find(string Name, object Custom = null)
         {
