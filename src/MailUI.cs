@@ -253,6 +253,10 @@ namespace LanraRen
             // standard country.
             txtTwoFA.Text = CountryCallingCode.GetCallingCodeOfCountry(AM_Data.TwoFactorAuthStandardCountryCode);
             UpdateButtonStatus();
+            if (btnAMActive.Checked)
+            {
+                ResetSender();
+            }
         }
 
         private void OutlookInspector_Close()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using Outlook = Microsoft.Office.Interop.Outlook;
 
@@ -47,14 +48,22 @@ namespace LanraRen
         }
 
         /// <summary>
-        /// The per-message options of a registered mail become its mail headers at send time. A
-        /// filled-in 2FA number that does not validate stops the send.
+        /// The per-message options of a registered mail become its mail headers at send time, and
+        /// the large-file ids of any mail do. A filled-in 2FA number that does not validate stops
+        /// the send of a registered mail.
         /// </summary>
         private void Application_ItemSend(object Item, ref bool Cancel)
         {
             var mailItem = Item as Outlook.MailItem;
-            if (mailItem == null || !AM_Data.GetAmActive(mailItem))
+            if (mailItem == null)
             {
+                return;
+            }
+            if (!AM_Data.GetAmActive(mailItem))
+            {
+                // A mail without registered mail still refers to the large files taken off it.
+                LogWriter.Log("Adding large file ids header before send");
+                AM_Data.SetHeaders(mailItem, new List<string> { GarnoZo.PROP_LARGEFILEIDS });
                 return;
             }
             var phoneNumber = AM_Data.Get2FA(mailItem);

@@ -155,12 +155,13 @@ namespace LanraRen.Tests
         {
             Host.OnUiThread(() =>
             {
-                var host = Host.Load();
-                Data.PrimaryServerName = "localhost";
+                var host = Host.Load(d => d.PrimaryServerName = "localhost");
                 Data.DefaultRouteVisible = true;
                 Data.VisibleRoutes = new List<string> { "flow-sign" };
                 Data.TwoFactorAuth = true;
-                var compose = Host.OpenMail(host, true);
+                Data.DefaultSendAddress = host.Application.Session.Accounts["piet@example.nl"];
+                ((MainUI)host.ExplorerRibbon).btnAM.PerformClick();
+                var compose = host.Ribbons.OfType<MailUI>().Last();
                 var mail = Host.MailOf(compose);
                 mail.To = "klant@example.com";
                 compose.ddnRoute.PerformSelect(compose.ddnRoute.Items.Single());
@@ -184,6 +185,7 @@ namespace LanraRen.Tests
                 Assert.Contains("X-AmLanguage: " + Data.PluginCulture.TwoLetterISOLanguageName, registered);
                 Assert.Contains("X-AmSignature: False", registered);
                 Assert.DoesNotContain("X-AmActive", registered);
+                Assert.Contains("From: piet@example.nl", registered);
                 Assert.Equal(2, sent.Count);
             });
         }

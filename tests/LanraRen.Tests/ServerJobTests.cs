@@ -27,7 +27,7 @@ namespace LanraRen.Tests
             Data.DefaultUploadVisible = uploadVisible;
             server = new FileStorageServer(host.Application.OutboxFolder, files, new[] { Host.Account });
             server.Start();
-            return Host.OpenMail(host, true);
+            return Host.OpenMail(host, false);
         }
 
         private static void ClickOk(Form form)
