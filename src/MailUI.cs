@@ -670,6 +670,10 @@ namespace LanraRen
                 LogWriter.Log("Failed checking authorization: " + e.Message + e.StackTrace);
                 return null;
             }
+            finally
+            {
+                client.Dispose();
+            }
         }
 
         public static string getBaseAddress()

@@ -41,9 +41,8 @@ namespace LanraRen
 			{
 				txtName.Text = Globals.ThisAddIn.AM_Data.PrimaryServerName;
 				txtSecondaryServer.Text = Globals.ThisAddIn.AM_Data.SecondaryServerName;
-				// A stored value outside 0 to 10000 throws here. Both server names are already
-				// filled in by then.
-				nudLargeFileThreshhold.Value = Globals.ThisAddIn.AM_Data.MaxSizeOfAttachmentsInMb;
+				// A stored value outside 0 to 10000 shows, and is saved, as the nearest end of that range.
+				nudLargeFileThreshhold.Value = Math.Min(Math.Max(Globals.ThisAddIn.AM_Data.MaxSizeOfAttachmentsInMb, (long)nudLargeFileThreshhold.Minimum), (long)nudLargeFileThreshhold.Maximum);
 			}
 			catch (Exception ex)
 			{
@@ -302,7 +301,7 @@ namespace LanraRen
 
 		/// <summary>
 		/// This handler is wired to both the form's FormClosing and txtName's Validating, so it can
-		/// run more than once per dialog.
+		/// run more than once per dialog; only FormClosing writes the options back.
 		/// </summary>
 		private void StoreOptions(object sender, CancelEventArgs e)
 		{
@@ -318,7 +317,7 @@ namespace LanraRen
 				txtName.SelectAll();
 				errorProviderName.SetError(txtName, errMsg);
 			}
-			else
+			else if (e is FormClosingEventArgs)
 			{
 				Globals.ThisAddIn.AM_Data.PrimaryServerName = txtName.Text;
 				Globals.ThisAddIn.AM_Data.SecondaryServerName = txtSecondaryServer.Text;

@@ -87,7 +87,12 @@ namespace LanraRen.Tests
                 using (Host.Answer(form =>
                 {
                     opened = true;
-                    Host.Find(form, "txtName").Text = "elders";
+                    var name = Host.Find(form, "txtName");
+                    name.Text = " ";
+                    ((Button)Host.Find(form, "btnOK")).PerformClick();
+                    name.Text = "elders";
+                    ((ComboBox)Host.Find(form, "cbxDefaultUploadVisible")).SelectedIndex = 0;
+                    Host.Find(form, "cbxLanguage").Focus();
                     ((Button)Host.Find(form, "btnCancel")).PerformClick();
                 }))
                 {
@@ -95,6 +100,7 @@ namespace LanraRen.Tests
                 }
                 Assert.True(opened);
                 Assert.Equal("localhost", Data.PrimaryServerName);
+                Assert.False(Data.DefaultUploadVisible);
             });
         }
 
