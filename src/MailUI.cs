@@ -103,28 +103,28 @@ namespace LanraRen
         {
             LogWriter.Log("Updating Button Status step 1");
 
-            ((RibbonControl)this.btnAMActive).Enabled = true;
+            this.btnAMActive.Enabled = true;
             LogWriter.Log("Updating Button Status step 2");
 
             // Enabled was just set to true, so the checked state depends only on there being a
             // mail item and on the flag stored on it.
-            btnAMActive.Checked = ((RibbonControl)this.btnAMActive).Enabled && mailItem != null && AM_Data.GetAmActive(mailItem);
+            btnAMActive.Checked = this.btnAMActive.Enabled && mailItem != null && AM_Data.GetAmActive(mailItem);
             
             LogWriter.Log("Updating Button Status step 3");
 
-            ((RibbonControl)this.ddnLanguage).Enabled = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultLanguageVisible;
-            ((RibbonControl)this.ddnSignature).Enabled = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultSignatureVisible;
-            ((RibbonControl)this.txtTwoFA).Enabled = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.TwoFactorAuth;
-            ((RibbonControl)this.ddnMandate).Enabled = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultMandateVisible;
-            ((RibbonControl)this.ddnRoute).Enabled = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultRouteVisible;
-            ((RibbonControl)this.btnLargeFile).Enabled = Globals.ThisAddIn.AM_Data.DefaultUploadVisible;
+            this.ddnLanguage.Enabled = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultLanguageVisible;
+            this.ddnSignature.Enabled = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultSignatureVisible;
+            this.txtTwoFA.Enabled = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.TwoFactorAuth;
+            this.ddnMandate.Enabled = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultMandateVisible;
+            this.ddnRoute.Enabled = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultRouteVisible;
+            this.btnLargeFile.Enabled = Globals.ThisAddIn.AM_Data.DefaultUploadVisible;
 
-            ((RibbonControl)this.ddnLanguage).Visible = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultLanguageVisible;
-            ((RibbonControl)this.ddnSignature).Visible = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultSignatureVisible;
-            ((RibbonControl)this.txtTwoFA).Visible = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.TwoFactorAuth;
-            ((RibbonControl)this.ddnMandate).Visible = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultMandateVisible;
-            ((RibbonControl)this.ddnRoute).Visible = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultRouteVisible;
-            ((RibbonControl)this.btnLargeFile).Visible = Globals.ThisAddIn.AM_Data.DefaultUploadVisible;
+            this.ddnLanguage.Visible = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultLanguageVisible;
+            this.ddnSignature.Visible = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultSignatureVisible;
+            this.txtTwoFA.Visible = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.TwoFactorAuth;
+            this.ddnMandate.Visible = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultMandateVisible;
+            this.ddnRoute.Visible = btnAMActive.Checked && Globals.ThisAddIn.AM_Data.DefaultRouteVisible;
+            this.btnLargeFile.Visible = Globals.ThisAddIn.AM_Data.DefaultUploadVisible;
 
             LogWriter.Log("Updating Button Status step 4");
             
@@ -141,10 +141,10 @@ namespace LanraRen
                 title = Properties.Resources.Title + " Plus";
                 tooltip = Properties.Resources.TooltipButtonEIDAS; 
                 this.btnAMActive.Image = Properties.Resources.button_eidas;
-                ((RibbonControl)this.ddnSignature).Visible = false;
-                ((RibbonControl)this.ddnMandate).Visible = false;
-                ((RibbonControl)this.ddnRoute).Visible = false;
-                ((RibbonControl)this.btnLargeFile).Visible = false;
+                this.ddnSignature.Visible = false;
+                this.ddnMandate.Visible = false;
+                this.ddnRoute.Visible = false;
+                this.btnLargeFile.Visible = false;
                 LogWriter.Log("Updating Button Status step 6.11");
             }
             else
@@ -169,7 +169,7 @@ namespace LanraRen
                 LogWriter.Log("AM is active");
                 // Settings are only taken from a control that is shown. A hidden control writes a
                 // neutral value, so an earlier choice is not kept on the mail.
-                if (((RibbonControl)this.ddnSignature).Visible)
+                if (this.ddnSignature.Visible)
                 {
                     AM_Data.SetSignatureActive(mailItem, AM_Handtekening);
                 }
@@ -182,7 +182,7 @@ namespace LanraRen
                 LogWriter.Log("Updating Button Status step 9");
                 // The 2FA code, mandate and route are stored only when their control is both
                 // visible and enabled. Otherwise they are cleared to an empty string or false.
-                if (((RibbonControl)this.txtTwoFA).Visible && ((RibbonControl)this.txtTwoFA).Enabled)
+                if (this.txtTwoFA.Visible && this.txtTwoFA.Enabled)
                 {
                     AM_Data.Set2FA(mailItem, AM_2FA);
                 }
@@ -191,7 +191,7 @@ namespace LanraRen
                     AM_Data.Set2FA(mailItem, "");
                 }
                 LogWriter.Log("Updating Button Status step 10");
-                if (((RibbonControl)this.ddnMandate).Visible && ((RibbonControl)this.ddnMandate).Enabled)
+                if (this.ddnMandate.Visible && this.ddnMandate.Enabled)
                 {
                     AM_Data.SetMandateActive(mailItem, AM_Mandate);
                 }
@@ -200,9 +200,9 @@ namespace LanraRen
                     AM_Data.SetMandateActive(mailItem, false);
                 }
                 LogWriter.Log("Updating Button Status step 11");
-                if (((RibbonControl)this.ddnRoute).Visible && ((RibbonControl)this.ddnRoute).Enabled && AM_Route != null)
+                if (this.ddnRoute.Visible && this.ddnRoute.Enabled && AM_Route != null)
                 {
-                    AM_Data.SetRoute(mailItem, AM_Route.ToString());
+                    AM_Data.SetRoute(mailItem, AM_Route);
                 }
                 else
                 {
@@ -812,7 +812,7 @@ namespace LanraRen
                 LogWriter.Log("Created form " + form.Name);
                 // The returned task is not awaited, so the upload carries on after this handler
                 // returns.
-                var task = form.doUpload(mailItem.Attachments);
+                form.doUpload(mailItem.Attachments);
             }
             catch (Exception e)
             {
