@@ -526,12 +526,11 @@ namespace LanraRen
                 okCancelForm.SetMessage(downloadVerificationMessage);
                 okCancelForm.TopMost = true;
                 okCancelForm.ShowDialog();
-                // Cancel on the OK/Cancel form is treated as consent here: only a Cancel result
-                // goes on to send the verification mail and poll for the token, while any other
-                // result shows the "not possible" message.
-                var buttonOkClicked = okCancelForm.DialogResult == DialogResult.Cancel;
+                // Any result other than Cancel goes on to send the verification mail and poll
+                // for the token; Cancel shows the "not possible" message.
+                var buttonCancelClicked = okCancelForm.DialogResult == DialogResult.Cancel;
 
-                if (!buttonOkClicked)
+                if (!buttonCancelClicked)
                 {
                     sendVerificationMail(emailAddress, verifyToken);
 
