@@ -187,7 +187,7 @@ namespace LanraRen
                 // A value is written as a header only when its text form is non-empty; a false
                 // bool becomes "False" and is still written, while an empty route or 2FA number is
                 // only logged.
-                if (value != null && (value != null && !string.IsNullOrEmpty(value.ToString())))
+                if (value != null && !string.IsNullOrEmpty(value.ToString()))
                 {
                     // Every value, whatever its user property type, is written through ToString,
                     // so bools arrive in the header as "True" or "False".
@@ -353,14 +353,14 @@ namespace LanraRen
         {
             get
             {
-                object bcc = Register.GetValue(AdditionalRecipientsRegistryKey);
-                if (bcc == null)
+                object value = Register.GetValue(AdditionalRecipientsRegistryKey);
+                if (value == null)
                 {
                     return RecipientOption.NONE;
                 }
                 // The registry string must be an exact RecipientOption name; any other text makes
                 // Enum.Parse throw.
-                return (RecipientOption)Enum.Parse(typeof(RecipientOption), bcc.ToString());
+                return (RecipientOption)Enum.Parse(typeof(RecipientOption), value.ToString());
             }
             set
             {
@@ -431,12 +431,12 @@ namespace LanraRen
         {
             get
             {
-                object firmname = Register.GetValue(DefaultLanguageVisibleRegistryKey);
-                if (firmname == null)
+                object value = Register.GetValue(DefaultLanguageVisibleRegistryKey);
+                if (value == null)
                 {
                     return false;
                 }
-                return Convert.ToBoolean(firmname);
+                return Convert.ToBoolean(value);
             }
             set
             {
@@ -533,12 +533,12 @@ namespace LanraRen
         {
             get
             {
-                object firmname = Register.GetValue(DefaultRouteVisibleRegistryKey);
-                if (firmname == null)
+                object value = Register.GetValue(DefaultRouteVisibleRegistryKey);
+                if (value == null)
                 {
                     return false;
                 }
-                return Convert.ToBoolean(firmname);
+                return Convert.ToBoolean(value);
             }
             set
             {
@@ -779,12 +779,12 @@ namespace LanraRen
         {
             get
             {
-                object firmname = Register.GetValue(DomainRegistryKey);
-                if (firmname == null)
+                object value = Register.GetValue(DomainRegistryKey);
+                if (value == null)
                 {
                     return string.Empty;
                 }
-                return (string)firmname;
+                return (string)value;
             }
         }
 
@@ -795,14 +795,14 @@ namespace LanraRen
         {
             get
             {
-                object r_firm = Register.GetValue(AttachmentRequiredRegistryKey);
+                object value = Register.GetValue(AttachmentRequiredRegistryKey);
                 // An empty string would make Convert.ToBoolean throw, so it is treated like an
                 // absent value; other non-boolean text still throws.
-                if (r_firm == null || r_firm.Equals(string.Empty))
+                if (value == null || value.Equals(string.Empty))
                 {
                     return false;
                 }
-                return Convert.ToBoolean(r_firm);
+                return Convert.ToBoolean(value);
             }
             set
             {
@@ -818,12 +818,12 @@ namespace LanraRen
         {
             get
             {
-                object r_firm = Register.GetValue(NoAttachmentNotificationRegistryKey);
-                if (r_firm == null || r_firm.Equals(string.Empty))
+                object value = Register.GetValue(NoAttachmentNotificationRegistryKey);
+                if (value == null || value.Equals(string.Empty))
                 {
                     return false;
                 }
-                return Convert.ToBoolean(r_firm);
+                return Convert.ToBoolean(value);
             }
             set
             {
@@ -835,12 +835,12 @@ namespace LanraRen
         {
             get
             {
-                object r_firm = Register.GetValue(EnableLogRegistryKey);
-                if (r_firm == null || r_firm.Equals(string.Empty))
+                object value = Register.GetValue(EnableLogRegistryKey);
+                if (value == null || value.Equals(string.Empty))
                 {
                     return false;
                 }
-                return Convert.ToBoolean(r_firm);
+                return Convert.ToBoolean(value);
             }
             set
             {
