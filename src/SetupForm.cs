@@ -31,7 +31,6 @@ namespace LanraRen
 
 		public SetupForm()
 		{
-			components = null;
 			InitializeComponent();
 			// BtnCancel_Click closes the dialog itself, after taking StoreOptions off FormClosing.
 			// A DialogResult on the button would let Mono close the dialog before that handler runs.
@@ -127,33 +126,32 @@ namespace LanraRen
 
 		private void SetupDefaultLanguageVisibleComboBox()
 		{
-			// Anything other than true shows as No.
-			FillYesNoComboBox(cbxDefaultLanguageVisible, Globals.ThisAddIn.AM_Data.DefaultLanguageVisible == true ? Globals.ThisAddIn.AM_Data.DefaultLanguageVisible : false);
+			FillYesNoComboBox(cbxDefaultLanguageVisible, Globals.ThisAddIn.AM_Data.DefaultLanguageVisible);
 		}
 
 		private void SetupSignatureComboBox()
 		{
-			FillYesNoComboBox(cbxSignature, Globals.ThisAddIn.AM_Data.DigitalSignature == true ? Globals.ThisAddIn.AM_Data.DigitalSignature : false);
+			FillYesNoComboBox(cbxSignature, Globals.ThisAddIn.AM_Data.DigitalSignature);
 		}
 
 		private void SetupDefaultSignatureVisibleComboBox()
 		{
-			FillYesNoComboBox(cbxDefaultSignatureVisible, Globals.ThisAddIn.AM_Data.DefaultSignatureVisible == true ? Globals.ThisAddIn.AM_Data.DefaultSignatureVisible : false);
+			FillYesNoComboBox(cbxDefaultSignatureVisible, Globals.ThisAddIn.AM_Data.DefaultSignatureVisible);
 		}
 
 		private void SetupDefaultMandateComboBox()
 		{
-			FillYesNoComboBox(cbxDefaultMandate, Globals.ThisAddIn.AM_Data.DefaultMandate == true ? Globals.ThisAddIn.AM_Data.DefaultMandate : false);
+			FillYesNoComboBox(cbxDefaultMandate, Globals.ThisAddIn.AM_Data.DefaultMandate);
 		}
 
 		private void SetupDefaultMandateVisibleComboBox()
 		{
-			FillYesNoComboBox(cbxDefaultMandateVisible, Globals.ThisAddIn.AM_Data.DefaultMandateVisible == true ? Globals.ThisAddIn.AM_Data.DefaultMandateVisible : false);
+			FillYesNoComboBox(cbxDefaultMandateVisible, Globals.ThisAddIn.AM_Data.DefaultMandateVisible);
 		}
 
 		private void Setup2FAComboBox()
 		{
-			FillYesNoComboBox(cbx2FA, Globals.ThisAddIn.AM_Data.TwoFactorAuth == true ? Globals.ThisAddIn.AM_Data.TwoFactorAuth : false);
+			FillYesNoComboBox(cbx2FA, Globals.ThisAddIn.AM_Data.TwoFactorAuth);
 		}
 
 		private void Setup2FADefaultCallingCodeComboBox()
@@ -280,7 +278,7 @@ namespace LanraRen
 
 		private void SetupDefaultUploadVisibleComboBox()
 		{
-			FillYesNoComboBox(cbxDefaultUploadVisible, Globals.ThisAddIn.AM_Data.DefaultUploadVisible == true ? Globals.ThisAddIn.AM_Data.DefaultUploadVisible : false);
+			FillYesNoComboBox(cbxDefaultUploadVisible, Globals.ThisAddIn.AM_Data.DefaultUploadVisible);
 		}
 
 		private void BtnOK_Click(object sender, EventArgs e)
@@ -346,13 +344,11 @@ namespace LanraRen
 				// The control has the default 0 decimal places and a range of 0 to 10000, so the
 				// cast to long drops no fraction.
 				Globals.ThisAddIn.AM_Data.MaxSizeOfAttachmentsInMb = (long)nudLargeFileThreshhold.Value;
-				Globals.ThisAddIn.AM_Data.MaxSizeOfAttachmentsInMb = Globals.ThisAddIn.AM_Data.MaxSizeOfAttachmentsInMb;
 
 				Globals.ThisAddIn.AM_Data.MailWithExchangeRules = Globals.ThisAddIn.AM_Data.MailWithExchangeRules;
 
 				//Inform user that Outlook must be restarted to use the newly selected language
-				bool alertUser = false;
-				alertUser |= pluginCulture == null || !pluginCulture.Equals(Globals.ThisAddIn.AM_Data.PluginCulture);
+				bool alertUser = pluginCulture == null || !pluginCulture.Equals(Globals.ThisAddIn.AM_Data.PluginCulture);
 				if (alertUser)
 				{
 					MessageBox.Show(outlookRestartMessage, Properties.Resources.Title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
