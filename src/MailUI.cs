@@ -697,11 +697,11 @@ namespace LanraRen
             newMailItem.Body = "-";
             newMailItem.Importance = Outlook.OlImportance.olImportanceLow;
 
-            var requestOptions = "http://schemas.microsoft.com/mapi/string/{00020386-0000-0000-C000-000000000046}";
+            var messageHeaderPrefix = "http://schemas.microsoft.com/mapi/string/{00020386-0000-0000-C000-000000000046}";
 
             // The verify token travels as a named MAPI property on the mail, not in the body or
             // subject.
-            newMailItem.PropertyAccessor.SetProperty(requestOptions + "/Verification-Token", verifyToken);
+            newMailItem.PropertyAccessor.SetProperty(messageHeaderPrefix + "/Verification-Token", verifyToken);
             newMailItem.Send();
         }
 
